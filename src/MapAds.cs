@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class MapAds : MonoBehaviour {
+
+	void Start () {
+		if(Configure.instance.isShowAds){
+		}
+	}
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIWheelRewardPopup : MonoBehaviour
+{
+	void Start () {
+        switch (GameData.instance.wheelRewardType)
+        {
+            case 1:
+                GameData.instance.SavePlayerCoin( GameData.instance.GetPlayerCoin() + 100);
+                GameObject.Find("MapScene").GetComponent<MapScene>().UpdateCoinAmountLabel();
+                gameObject.transform.Find("Content").Find("100coin").gameObject.SetActive(true);
+                break;
+            case 2:
+                GameObject.Find("LifeBar").GetComponent<Life>().AddLife(1);
+                gameObject.transform.Find("Content").Find("Heart").gameObject.SetActive(true);
+                break;
+            case 3:
+                GameData.instance.SaveSingleBreaker(GameData.instance.GetSingleBreaker() + 1);
+                gameObject.transform.Find("Content").Find("SingleBreaker").gameObject.SetActive(true);
+                break;
+            case 4:
+                GameData.instance.SaveBeginBombBreaker(GameData.instance.beginBombBreaker + 1);
+                gameObject.transform.Find("Content").Find("MagicBomb").gameObject.SetActive(true);
+                break;
+            case 5:
+                GameData.instance.SaveRainbowBreaker(GameData.instance.GetRainbowBreaker() + 1);
+                gameObject.transform.Find("Content").Find("RainBow").gameObject.SetActive(true);
+                break;
+            case 6:
+                GameData.instance.SaveRowBreaker(GameData.instance.GetRowBreaker() + 1);
+                gameObject.transform.Find("Content").Find("RowBreaker").gameObject.SetActive(true);
+                break;
+            case 7:
+                GameData.instance.SaveColumnBreaker(GameData.instance.GetColumnBreaker() + 1);
+                gameObject.transform.Find("Content").Find("ColumnBreaker").gameObject.SetActive(true);
+                break;
+            default:
+                break;
+        }
+	}
+
+    public void popupWatchVideoForFreeWheel(){
+        GameObject.Find("WheelPopup(Clone)").GetComponent<UIWheelPopup>().popupWatchVideoForFreeWheel();
+	}
+     
+}
