@@ -15,8 +15,6 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 using MiniJSON;
-using DllTest;
-using WeTest;
 
 /// <summary>
 /// 用于记录节日任务的一些状态，以及完成节日任务的奖励是否有领取

@@ -4,7 +4,6 @@
  */
 using UnityEngine;
 
-using DllTest;
 
 public class HuTuiIcon : MonoBehaviour
 {

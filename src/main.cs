@@ -1,5 +1,4 @@
 using UnityEngine;
-using AOT;
 
 public class main : MonoBehaviour
 {
@@ -36,7 +35,7 @@ public class main : MonoBehaviour
 
 	public void ShowBanner ()
 	{
-		AdController.Instance.ShowView (string.Empty, ADShowType.BANNER);
+		AdController.Instance.ShowView (string.Empty, AdController.BANNER);
 	}
 
 	public void HideBanner ()
@@ -57,7 +56,7 @@ public class main : MonoBehaviour
 
 	public void ShowInterstitial ()
 	{
-		AdController.Instance.ShowView (string.Empty, ADShowType.INTERSTITIAL);
+		AdController.Instance.ShowView (string.Empty, AdController.INTERSITITAL);
 	}
 
 	public void LoadVideo ()
@@ -73,7 +72,7 @@ public class main : MonoBehaviour
 
 	public void ShowVideo ()
 	{
-		AdController.Instance.ShowView (string.Empty, ADShowType.VIDEO);
+		AdController.Instance.ShowView (string.Empty, AdController.VIDEO);
 	}
 
 	public void LoadNative ()
@@ -89,7 +88,7 @@ public class main : MonoBehaviour
 
 	public void ShowNative ()
 	{
-		AdController.Instance.ShowView (string.Empty, ADShowType.NATIVE);
+		AdController.Instance.ShowView (string.Empty, AdController.NATIVE);
 	}
 
 	public void HideNative ()

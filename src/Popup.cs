@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Popup : MonoBehaviour {
+	public void Close () {
+		Destroy (gameObject);
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class PopupOpener : MonoBehaviour {
+	public GameObject popupPrefab;
+
+	public void OpenPopup () {
+		GameObject canvas = GameObject.Find ("Canvas");
+		Instantiate (popupPrefab, canvas.transform);
+	}
+}

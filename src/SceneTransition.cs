@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class SceneTransition : MonoBehaviour {
+	public string scene;
+
+	public void PerformTransition () {
+		SceneManager.LoadScene (scene);
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIShopPopupPlay : MonoBehaviour {
+	public Text coinText;
+
+	public void UpdateCoinAmountLabel () {
+		coinText.text = GameData.instance.GetPlayerCoin ().ToString ();
+	}
+}

@@ -1,0 +1,5 @@
+public enum WHEEL_SOURCE {
+	NONE,
+	MAP,
+	FESTIVAL_PACKAGE
+}

@@ -1,0 +1,93 @@
+// Stands in for MiniJSON: a small replacement written for this project that gives and takes
+// MiniJSON's types (Dictionary<string,object>, List<object>, string, long, double, bool, null)
+// and hands the parsing and writing on to System.Text.Json.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Text.Json;
+
+namespace MiniJSON
+{
+	public static class Json
+	{
+		public static object Deserialize(string json)
+		{
+			if (json == null)
+				return null;
+			using (JsonDocument doc = JsonDocument.Parse(json))
+				return Read(doc.RootElement);
+		}
+
+		static object Read(JsonElement e)
+		{
+			switch (e.ValueKind) {
+			case JsonValueKind.Object:
+				Dictionary<string, object> dict = new Dictionary<string, object>();
+				foreach (JsonProperty p in e.EnumerateObject())
+					dict[p.Name] = Read(p.Value);
+				return dict;
+			case JsonValueKind.Array:
+				List<object> list = new List<object>();
+				foreach (JsonElement item in e.EnumerateArray())
+					list.Add(Read(item));
+				return list;
+			case JsonValueKind.String:
+				return e.GetString();
+			case JsonValueKind.Number:
+				long l;
+				if (e.TryGetInt64(out l))
+					return l;
+				return e.GetDouble();
+			case JsonValueKind.True:
+				return true;
+			case JsonValueKind.False:
+				return false;
+			default:
+				return null;
+			}
+		}
+
+		public static string Serialize(object obj)
+		{
+			MemoryStream stream = new MemoryStream();
+			using (Utf8JsonWriter writer = new Utf8JsonWriter(stream))
+				Write(writer, obj);
+			return Encoding.UTF8.GetString(stream.ToArray());
+		}
+
+		static void Write(Utf8JsonWriter w, object value)
+		{
+			if (value == null) {
+				w.WriteNullValue();
+			} else if (value is string) {
+				w.WriteStringValue((string)value);
+			} else if (value is bool) {
+				w.WriteBooleanValue((bool)value);
+			} else if (value is IDictionary) {
+				w.WriteStartObject();
+				foreach (DictionaryEntry entry in (IDictionary)value) {
+					w.WritePropertyName(entry.Key.ToString());
+					Write(w, entry.Value);
+				}
+				w.WriteEndObject();
+			} else if (value is IList) {
+				w.WriteStartArray();
+				foreach (object item in (IList)value)
+					Write(w, item);
+				w.WriteEndArray();
+			} else if (value is float) {
+				w.WriteNumberValue((float)value);
+			} else if (value is int || value is long || value is short || value is sbyte || value is byte || value is ushort || value is uint) {
+				w.WriteNumberValue(Convert.ToInt64(value));
+			} else if (value is ulong) {
+				w.WriteNumberValue((ulong)value);
+			} else if (value is double || value is decimal) {
+				w.WriteNumberValue(Convert.ToDouble(value));
+			} else {
+				w.WriteStringValue(value.ToString());
+			}
+		}
+	}
+}

@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts a fresh player: its own persistentDataPath, the engine cleared, the game's statics reset,
+// and the log captured.
+public abstract class GameTest : IDisposable
+{
+    readonly string folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+    readonly TextWriter console = Console.Out;
+    protected readonly StringWriter log = new StringWriter();
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable(Application.dataFolderVariable, folder);
+        Console.SetOut(log);
+        Restart();
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        Directory.Delete(folder, true);
+    }
+
+    // As a new run of the program: what was saved stays, everything else starts again.
+    protected static void Restart()
+    {
+        Player.Reset();
+        if (statics == null)
+        {
+            statics = new Dictionary<FieldInfo, object>();
+            foreach (Type type in typeof(MapScene).Assembly.GetTypes())
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (!f.IsLiteral && !f.IsInitOnly && !type.ContainsGenericParameters) statics[f] = f.GetValue(null);
+        }
+        foreach (KeyValuePair<FieldInfo, object> s in statics) s.Key.SetValue(null, s.Value);
+    }
+
+    static Dictionary<FieldInfo, object> statics;
+
+    protected static string DataFile(string name) { return Path.Combine(Application.persistentDataPath, name); }
+    protected static GameObject Find(string path) { return GameObject.Find("/" + path); }
+    protected static string TextAt(string path) { return Find(path).GetComponent<Text>().text; }
+}
