@@ -3,6 +3,7 @@ using UnityEngine.UI;
 
 public class MapScene : MonoBehaviour {
 	public Text coinLabel;
+	public PopupOpener signInPopup;
 
 	void Start () {
 		UpdateCoinAmountLabel ();

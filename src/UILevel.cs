@@ -1,6 +1,31 @@
 using UnityEngine;
 
 public class UILevel : MonoBehaviour {
+	public int level;
+	public PopupOpener levelPopup;
+	public PopupOpener unlockLevelPopup;
+
+	void Start () {
+		if (!GameData.instance.lockedLevelInfo.ContainsKey (level.ToString ())) {
+			GameData.instance.lockedLevelInfo [level.ToString ()] = IsGate (level) ? "true" : "false";
+		}
+		transform.Find ("Button/Lock").gameObject.SetActive (IsLocked ());
+	}
+
+	bool IsLocked () {
+		return GameData.instance.lockedLevelInfo [level.ToString ()].Equals ("true");
+	}
+
+	public void OpenLevel () {
+		AudioManager.instance.ButtonClickAudio ();
+		LevelLoader.instance.level = level;
+		LevelLoader.instance.LoadLevel (false);
+		if (IsLocked ()) {
+			unlockLevelPopup.OpenPopup ();
+		} else {
+			levelPopup.OpenPopup ();
+		}
+	}
 
 	//a gate is a level > 1 with (level - 1) % 15 == 0 (16, 31, ...) and needs (level - 1) * 2 stars; other levels need none
 	public static bool IsGate (int level) {

@@ -4,6 +4,10 @@ using UnityEngine.UI;
 public class UIShopPopupPlay : MonoBehaviour {
 	public Text coinText;
 
+	void Start () {
+		UpdateCoinAmountLabel ();
+	}
+
 	public void UpdateCoinAmountLabel () {
 		coinText.text = GameData.instance.GetPlayerCoin ().ToString ();
 	}

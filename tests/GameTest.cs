@@ -45,7 +45,29 @@ public abstract class GameTest : IDisposable
 
     static Dictionary<FieldInfo, object> statics;
 
+    // Runs the start's commands (click, key, wait, show, call), each followed by a frame.
+    protected static void Do(params string[] commands)
+    {
+        foreach (string command in commands) Host.Execute(command);
+    }
+
+    protected static int Coins
+    {
+        get { return PlayerPrefs.GetInt("playerCoin"); }
+        set { PlayerPrefs.SetInt("playerCoin", value); }
+    }
+
+    // Test-only billing: every purchase is paid, answered with the success method and the sku.
+    protected static void BillingPays()
+    {
+        Android.billing = p => Android.UnitySendMessage(p[2], p[3], p[0]);
+    }
+
+    protected string Log { get { return log.ToString(); } }
+    protected static string Today { get { return DateTime.Now.ToString("yyyy-MM-dd"); } }
+    protected static string DaysAgo(int days) { return DateTime.Now.AddDays(-days).ToString("yyyy-MM-dd"); }
     protected static string DataFile(string name) { return Path.Combine(Application.persistentDataPath, name); }
     protected static GameObject Find(string path) { return GameObject.Find("/" + path); }
+    protected static bool Shown(string path) { return Find(path) != null; }
     protected static string TextAt(string path) { return Find(path).GetComponent<Text>().text; }
 }

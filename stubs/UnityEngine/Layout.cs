@@ -12,8 +12,9 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 
-        // Returns the root objects that the lines describe; asset roots stay out of the scene.
-        internal static List<GameObject> Build(string[] lines, bool asset)
+        // Returns the root objects that the lines describe; a prefab's root stays out of the scene, and is known
+        // by its name before its links are made, so that two prefabs may open each other.
+        internal static List<GameObject> Build(string[] lines, string prefabName)
         {
             var objects = new Dictionary<string, GameObject>();
             var rootList = new List<GameObject>();
@@ -30,7 +31,7 @@ namespace UnityEngine
                 }
                 int colon = line.IndexOf(" : ");
                 string path = colon < 0 ? line : line.Substring(0, colon);
-                current = Make(path, objects, rootList, asset);
+                current = Make(path, objects, rootList, prefabName != null);
                 if (colon < 0) continue;
                 foreach (string word in line.Substring(colon + 3).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
                 {
@@ -38,6 +39,7 @@ namespace UnityEngine
                     else if (word != "Transform" && word != "RectTransform") Attach(current, FindType(word));
                 }
             }
+            if (prefabName != null) Player.prefabs[prefabName] = rootList[0];
             foreach (KeyValuePair<GameObject, string> f in fields) SetField(f.Key, f.Value, objects);
             return rootList;
         }
@@ -133,7 +135,7 @@ namespace UnityEngine
         static GameObject Lookup(string reference, Dictionary<string, GameObject> objects)
         {
             GameObject go;
-            if (!objects.TryGetValue(reference.Substring(1), out go)) throw new ArgumentException("layout: no object " + reference);
+            if (!objects.TryGetValue(reference.Substring(1).Trim('"'), out go)) throw new ArgumentException("layout: no object " + reference);
             return go;
         }
 
