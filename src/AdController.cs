@@ -493,7 +493,7 @@ public class AdController : MonoBehaviour
                             level.gameObject.GetComponent<UILevelPopup>().BeginBoosterClick(1);
                             break;
                         case 2:
-                            int BeginRainbow = GameData.instance.GetRainbowBreaker() + 1;
+                            int BeginRainbow = GameData.instance.GetBeginRainbow() + 1;
                             GameData.instance.SaveBeginRainbow(BeginRainbow);
                             level.gameObject.GetComponent<UILevelPopup>().number2.text = BeginRainbow.ToString();
                             level.gameObject.GetComponent<UILevelPopup>().add2.gameObject.SetActive(false);
@@ -501,6 +501,7 @@ public class AdController : MonoBehaviour
                             break;
                         case 3:
                             int beginBomb = GameData.instance.GetBeginBombBreaker() + 1;
+                            GameData.instance.SaveBeginBombBreaker(beginBomb);
                             level.gameObject.GetComponent<UILevelPopup>().number3.text = beginBomb.ToString();
                             level.gameObject.GetComponent<UILevelPopup>().add3.gameObject.SetActive(false);
                             level.gameObject.GetComponent<UILevelPopup>().BeginBoosterClick(3);

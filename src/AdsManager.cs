@@ -271,7 +271,7 @@ public class AdsManager : MonoBehaviour
 							break;
 						}
 						case 2:{
-							int num = GameData.instance.GetRainbowBreaker() + 1;
+							int num = GameData.instance.GetBeginRainbow() + 1;
 							GameData.instance.SaveBeginRainbow(num);
 							levelPopup.gameObject.GetComponent<UILevelPopup>().number2.text = num.ToString();
 							levelPopup.gameObject.GetComponent<UILevelPopup>().add2.gameObject.SetActive(false);
@@ -280,6 +280,7 @@ public class AdsManager : MonoBehaviour
 						}
 						case 3:{
 							int num = GameData.instance.GetBeginBombBreaker() + 1;
+							GameData.instance.SaveBeginBombBreaker(num);
 							levelPopup.gameObject.GetComponent<UILevelPopup>().number3.text = num.ToString();
 							levelPopup.gameObject.GetComponent<UILevelPopup>().add3.gameObject.SetActive(false);
 							levelPopup.gameObject.GetComponent<UILevelPopup>().BeginBoosterClick(3);
@@ -356,6 +357,12 @@ public class AdsManager : MonoBehaviour
 	}
 	
 	public static void AdsOnSettingsMap(){
+		if (Configure.instance.isUsingBatmobiAd ()) {
+			AdController.Instance.ShowIntersitialAd (AdController.GetIntersitialSettingMenuId ());
+		} else {
+			CurrentAdsId = Configure.instance.GetMoPubInterstitialAd();
+			showAndroidInterstitialAd(CurrentAdsId, sceneName, string.Empty);
+		}
 	}
 
 	public static void AdsOnQuitGame(){

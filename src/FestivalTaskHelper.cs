@@ -396,10 +396,11 @@ public class FestivalTaskHelper : MonoBehaviour
     {
         Umeng.Analytics.Event(Configure.umengFestivalWatchingVideo);
 
-        // The count changes in memory only and reaches the file with the next call that saves,
-        // since PrepareData always writes every field.
+        // Counts one more watched video and saves it with today's date, like the other counters.
         watchedVideoTimes += 1;
         watchedVideoDate = DateTime.Now.ToString("yyyy-MM-dd");
+
+        SaveData(PrepareData());
     }
 
     public int GetWatchVideoAdsTimes()

@@ -4,7 +4,9 @@ using UnityEngine.UI;
 public class MapAds : MonoBehaviour {
 
 	void Start () {
+		AdsManager.Init();
 		if(Configure.instance.isShowAds){
+			AdsManager.AdsOnEnterMap();
 		}
 	}
 }

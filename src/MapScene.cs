@@ -7,6 +7,9 @@ public class MapScene : MonoBehaviour {
 
 	void Start () {
 		UpdateCoinAmountLabel ();
+		if (UISignInPopup.needShowSignInPopup ()) {
+			signInPopup.OpenPopup ();
+		}
 	}
 
 	public void UpdateCoinAmountLabel () {

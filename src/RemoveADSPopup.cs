@@ -17,7 +17,6 @@ public class RemoveADSPopup : MonoBehaviour
         waitingPopup.OpenPopup();
         Umeng.Analytics.Event("no_ads_purchase_click");
         PaymentManager.AndroidPurchase(this.name, ANDROID_REMOVE_ADS, "0.99", "AndroidPaySuccess", "AndroidPayFailure");
-        GameObject.Find("PurchaseWaitingPopup(Clone)").GetComponent<Popup>().Close();
     }
 
     public void AndroidPaySuccess(string sku)

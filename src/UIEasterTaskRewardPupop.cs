@@ -13,7 +13,7 @@ public class UIEasterTaskRewardPupop: MonoBehaviour {
 
 	public void GetReward(){
 		AudioManager.instance.ButtonClickAudio ();
-		GameData.instance.SaveBeginRainbow(GameData.instance.GetRainbowBreaker() + 1);
+		GameData.instance.SaveBeginRainbow(GameData.instance.GetBeginRainbow() + 1);
 		GameData.instance.SaveRowBreaker(GameData.instance.GetRowBreaker() + 1);
 		GameData.instance.SaveColumnBreaker(GameData.instance.GetColumnBreaker() + 1);
 		GameData.instance.SaveRerangeProp(GameData.instance.GetRerangeProp() + 1);

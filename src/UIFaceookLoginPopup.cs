@@ -27,6 +27,7 @@ public class UIFaceookLoginPopup : MonoBehaviour {
 		instance.setLoginUIStatus (false);
 		instance.setLoginRewardStatus (true);
 		GameData.instance.SavePlayerCoin (GameData.instance.GetPlayerCoin() + 10);
+		FestivalTaskHelper.instance.SaveHasFacebookLogin ();
 		GameObject.Find ("MapScene").GetComponent<MapScene> ().UpdateCoinAmountLabel ();
 		this.setLoginUIStatus (false);
 		this.setLoginRewardStatus (true);

@@ -9,6 +9,9 @@ public class UIPresentIcon : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        if (!isNeedShowPresentIcon()) {
+            gameObject.SetActive(false);
+        }
     }
 
     // Update is called once per frame
