@@ -20,6 +20,7 @@ public abstract class GameTest : IDisposable
     {
         Environment.SetEnvironmentVariable(Application.dataFolderVariable, folder);
         Console.SetOut(log);
+        UnityEngine.Random.generator = new System.Random();
         Restart();
     }
 
@@ -61,6 +62,16 @@ public abstract class GameTest : IDisposable
     protected static void BillingPays()
     {
         Android.billing = p => Android.UnitySendMessage(p[2], p[3], p[0]);
+    }
+
+    // Random.Range(int, int) gives this value from now on.
+    protected static void RandomGives(int value) { UnityEngine.Random.generator = new Fixed(value); }
+
+    class Fixed : System.Random
+    {
+        readonly int value;
+        public Fixed(int value) { this.value = value; }
+        public override int Next(int min, int max) { return value; }
     }
 
     protected string Log { get { return log.ToString(); } }
