@@ -151,7 +151,6 @@ public class ShopTests : GameTest
             PlayerPrefs.SetString("bonus_card_purchase_date", from);
             PlayerPrefs.SetString("bonus_card_dealine_date", to);
             if (rewarded) PlayerPrefs.SetString("GetBonus" + Today, "true");
-            else PlayerPrefs.DeleteKey("GetBonus" + Today);
             Do("click Canvas/BottomBar/BonusCard");
             string left = TextAt(Card + "RemainCount") + (Shown(Card + "Buy") ? " buy" : "");
             Do("click " + Card + "Close");
@@ -159,10 +158,10 @@ public class ShopTests : GameTest
         };
         Assert.Equal("0 buy", daysLeft("", "", false));
         Assert.Equal("7", daysLeft(Today, DaysAgo(-6), false));
-        Assert.Equal("6", daysLeft(Today, DaysAgo(-6), true));
         Assert.Equal("1", daysLeft(DaysAgo(6), Today, false));
-        Assert.Equal("0", daysLeft(DaysAgo(6), Today, true));
         Assert.Equal("0 buy", daysLeft(DaysAgo(7), DaysAgo(1), false));
+        Assert.Equal("6", daysLeft(Today, DaysAgo(-6), true));
+        Assert.Equal("0", daysLeft(DaysAgo(6), Today, true));
     }
 
     [Fact]

@@ -5,14 +5,13 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { Android, IPhonePlayer }
+    public enum RuntimePlatform { Android }
 
-    public enum KeyCode { None, Escape, Return, Space, Backspace, Tab }
+    public enum KeyCode { None, Escape }
 
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 
         public static void LogException(Exception e)

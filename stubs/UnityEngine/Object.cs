@@ -27,9 +27,6 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name; }
 
-        public static Object Instantiate(Object original) { return Instantiate(original, null); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate(original, null); }
-
         public static Object Instantiate(Object original, Transform parent)
         {
             GameObject source = original is Component ? ((Component)original).gameObject : (GameObject)original;
@@ -41,7 +38,6 @@ namespace UnityEngine
         }
 
         public static void Destroy(Object obj) { Player.destroyQueue.Add(obj); }
-        public static void Destroy(Object obj, float t) { Player.destroyQueue.Add(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -58,7 +54,6 @@ namespace UnityEngine
         internal bool isAsset;
         readonly RectTransform rect;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { Player.roots.Add(this); }
 
         internal GameObject(string name, bool asset)
@@ -149,7 +144,6 @@ namespace UnityEngine
         public Transform transform { get { return owner == null ? null : owner.transform; } }
         public override string name { get { return owner == null ? base.name : owner.name; } set { if (owner == null) base.name = value; else owner.name = value; } }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component

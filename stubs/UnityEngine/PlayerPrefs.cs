@@ -39,7 +39,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
         public static void SetString(string key, string value) { Values[key] = value; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
 
         public static void Save()
         {

@@ -21,7 +21,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
 
         // Calls the layout's links, then the added listeners; an exception is logged, as Unity's UI does.
         public void Invoke()
