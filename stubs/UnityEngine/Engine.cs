@@ -87,9 +87,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public string state;
-
-        public void Play(string stateName) { state = stateName; }
+        public void Play(string stateName) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
