@@ -126,10 +126,10 @@ public class AdController : MonoBehaviour
     #region watch video
 
     /// <summary>
-    /// Set by ShowVideoAd and read when the impression arrives. It keeps its last value afterwards
-    /// and starts at 0, which is the store reward.
+    /// Set by ShowVideoAd and read when the impression arrives. It starts at -1, no reward, and is
+    /// set back to -1 once the reward is paid.
     /// </summary>
-    private int VideoAdsType;
+    private int VideoAdsType = -1;
 
     #endregion
 
@@ -544,6 +544,7 @@ public class AdController : MonoBehaviour
                     UILosePopup.instance.Add5Moves();
                     break;
         }
+        VideoAdsType = -1;
     }
 
     /// <summary>

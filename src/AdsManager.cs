@@ -357,6 +357,9 @@ public class AdsManager : MonoBehaviour
 	}
 	
 	public static void AdsOnSettingsMap(){
+		if (!Configure.instance.isShowAds)
+			return;
+
 		if (Configure.instance.isUsingBatmobiAd ()) {
 			AdController.Instance.ShowIntersitialAd (AdController.GetIntersitialSettingMenuId ());
 		} else {

@@ -22,7 +22,7 @@ public class AdsTests : GameTest
     }
 
     [Theory]
-    [InlineData(false, "interstitial shown: interstitial_id", "interstitial shown: game_success_interstitial_id", "interstitial shown: game_failure_interstitial_id", "interstitial shown: quit_interstitial_id", ": interstitial_id")]
+    [InlineData(false, "interstitial shown: interstitial_id", "interstitial shown: game_success_interstitial_id", "interstitial shown: game_failure_interstitial_id", "interstitial shown: quit_interstitial_id", "interstitial shown: interstitial_id")]
     [InlineData(true, "ad shown: YOUR_CANDYBOMB_INTERSTITIAL_PLACEMENT_ID type 1", "ad shown: YOUR_CANDYBOMB_INTERSTITIAL_GAME_FINISH_PLACEMENT_ID type 1", "ad shown: YOUR_CANDYBOMB_INTERSTITIAL_GAME_FINISH_PLACEMENT_ID type 1", "ad shown: YOUR_CANDYBOMB_INTERSTITIAL_PLACEMENT_ID type 1", "ad shown: YOUR_CANDYBOMB_INTERSTITIAL_SETTING_MENU_PLACEMENT_ID type 1")]
     public void InterstitialsShowOnEnterMapOnceGameEndFromLevel10QuitAndSettings(bool batmobi, string enter, string success, string fail, string quit, string settings)
     {
@@ -31,11 +31,14 @@ public class AdsTests : GameTest
         LevelLoader.instance.level = 9;
         Assert.DoesNotContain("[Android]", During("call AdsManager.AdsOnEnterMap", "call AdsManager.AdsOnGameSuccess", "call AdsManager.AdsOnGameFail"));
         LevelLoader.instance.level = 10;
-        Assert.Contains("[Android] " + success, During("call AdsManager.AdsOnGameSuccess"));
-        Assert.Contains("[Android] " + fail, During("call AdsManager.AdsOnGameFail"));
-        Assert.Contains("[Android] " + quit, During("call AdsManager.AdsOnQuitGame"));
-        // MoPub's interstitial_id, spent on entering the map, is asked for again but is not loaded again.
-        Assert.Contains(settings, During("call AdsManager.AdsOnSettingsMap"));
+        // The activity loads the next interstitial once one is shown, so each placement shows again.
+        for (int i = 0; i < 2; i++)
+        {
+            Assert.Contains("[Android] " + success, During("call AdsManager.AdsOnGameSuccess"));
+            Assert.Contains("[Android] " + fail, During("call AdsManager.AdsOnGameFail"));
+            Assert.Contains("[Android] " + quit, During("call AdsManager.AdsOnQuitGame"));
+        }
+        Assert.Contains("[Android] " + settings, During("call AdsManager.AdsOnSettingsMap"));
     }
 
     // Each rewarded-video kind (AdsManager.AdsOn<kind>): what it needs open, and its reward.
@@ -164,7 +167,8 @@ public class AdsTests : GameTest
             ("LoadVideo", "toast: video 加载成功"), ("ShowVideo", "ad shown:  type 4"),
             ("LoadNative", "toast: native 加载成功"), ("ShowNative", "ad shown:  type 2"), ("HideNative", "hideView ") })
             Assert.Contains("[Android] " + line, During("click Canvas/" + button));
-        // The video pays the reward type that AdController holds: the store's 5 coins by default.
-        Assert.Equal(5, Coins);
+        // No ShowVideoAd chose a reward: the video pays nothing.
+        Assert.Equal(0, Coins);
+        Assert.DoesNotContain("Exception", Log);
     }
 }

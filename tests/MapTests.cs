@@ -11,7 +11,7 @@ public class MapTests : GameTest
     const string Unlock = "Canvas/UnlockLevelPopup(Clone)/";
     const string CoinLevel = "Canvas/CoinLevelPopup(Clone)/";
 
-    static int MoPubInterstitialAttempts(string log) { return Regex.Matches(log, @"\[Android\] (interstitial shown|no interstitial loaded): interstitial_id").Count; }
+    static int MoPubInterstitialsShown(string log) { return Regex.Matches(log, @"\[Android\] interstitial shown: interstitial_id").Count; }
 
     [Fact]
     public void FreshStartSetsUpTheMapOpensSignInAndShowsTheEnterMapInterstitialOnce()
@@ -30,7 +30,7 @@ public class MapTests : GameTest
         Assert.Contains("[Android] interstitial shown: interstitial_id", Log);
         Host.Start("GameScene");
         Host.Start("MapScene");
-        Assert.Equal(1, MoPubInterstitialAttempts(Log));
+        Assert.Equal(1, MoPubInterstitialsShown(Log));
     }
 
     [Fact]
@@ -45,8 +45,10 @@ public class MapTests : GameTest
         Assert.False(Shown("Canvas/WheelIcon/FreeImage"));
         Assert.False(Shown("Canvas/PresentIcon"));
         Assert.False(Shown("Canvas/SignInPopup(Clone)"));
+        Assert.False(Shown("Canvas/RemoveAdsIcon"));
         Assert.Contains("[Android] laodRewardVideo rewarded_video_id", Log);
-        Assert.Equal(0, MoPubInterstitialAttempts(Log));
+        Do("click Canvas/Settings", "wait 1");
+        Assert.Equal(0, MoPubInterstitialsShown(Log));
     }
 
     [Fact]
@@ -246,11 +248,13 @@ public class MapTests : GameTest
         Host.Start("MapScene");
         Do("click Canvas/Settings", "wait 1");
         Assert.Equal(-320f, Find("Canvas/SettingsPanel").transform.localPosition.y);
-        Assert.Equal(2, MoPubInterstitialAttempts(Log));
+        Assert.Equal(2, MoPubInterstitialsShown(Log));
         Do("click Canvas/SettingsPanel/Feedback");
         Assert.Contains("[Android] feedback mail from", Log);
         Do("click Canvas/Settings", "wait 1");
         Assert.Equal(-950f, Find("Canvas/SettingsPanel").transform.localPosition.y);
+        Do("click Canvas/Settings", "wait 1");
+        Assert.Equal(3, MoPubInterstitialsShown(Log));
     }
 
     [Fact]

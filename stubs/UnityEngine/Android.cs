@@ -82,7 +82,7 @@ namespace UnityEngine
                 case Activity + ".isRewardVideoLoaded":
                     return loaded.Contains(id);
                 case Activity + ".showInterstitialAd":
-                    Log(loaded.Remove(id) ? "interstitial shown: " + id : "no interstitial loaded: " + id);
+                    Log(loaded.Contains(id) ? "interstitial shown: " + id : "no interstitial loaded: " + id);
                     return null;
                 case Activity + ".showRewardVideo":
                     if (!loaded.Remove(id))
