@@ -96,7 +96,7 @@ public class UIBonusCardPopup : MonoBehaviour
 			}
 			
 		}
-		remainBonusCountText.text = remainDays.ToString ();
+		remainBonusCountText.text = System.Math.Max (remainDays, 0).ToString ();
 	}
 
 	public void UpdateCoinText(){
@@ -131,6 +131,12 @@ public class UIBonusCardPopup : MonoBehaviour
 
 		//-----計算購買日與結束日-----
 		PlayerPrefs.Save();
+
+		FestivalTaskHelper.instance.SaveDailyPurchased ();
+		GameObject festivalTaskPopUp = GameObject.Find ("FestivalTaskPopup(Clone)");
+		if (festivalTaskPopUp != null) {
+			festivalTaskPopUp.GetComponent<UIFestivalTaskPopup> ().SetUI ();
+		}
 
 		//UI更新
 		this.SetUI ();

@@ -7,6 +7,9 @@ public class UIFacebookLoginIcon : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		name = "FacebookLoginIcon"; 
+		if (!facebooksdk.needCollectInfo ()) {
+			gameObject.SetActive (false);
+		}
 	}
 
 	public void showPopup(){

@@ -28,6 +28,10 @@ public class UIFaceookLoginPopup : MonoBehaviour {
 		instance.setLoginRewardStatus (true);
 		GameData.instance.SavePlayerCoin (GameData.instance.GetPlayerCoin() + 10);
 		FestivalTaskHelper.instance.SaveHasFacebookLogin ();
+		GameObject festivalTaskPopUp = GameObject.Find ("FestivalTaskPopup(Clone)");
+		if (festivalTaskPopUp != null) {
+			festivalTaskPopUp.GetComponent<UIFestivalTaskPopup> ().SetUI ();
+		}
 		GameObject.Find ("MapScene").GetComponent<MapScene> ().UpdateCoinAmountLabel ();
 		this.setLoginUIStatus (false);
 		this.setLoginRewardStatus (true);

@@ -73,6 +73,12 @@ public class MapTests : GameTest
         Assert.True(Shown("Canvas/ShopPopup(Clone)/InappGameStore/Gold"));
         Assert.Equal(19, Coins);
         Assert.Equal(1, PlayerPrefs.GetInt("SIGN-IN-COUNT"));
+
+        // Cancel starts the run over: day 1 signed today.
+        Do("click " + SignIn + "Buttons/SignIn", "click " + SignIn + "Dialogs/AskForPay/Cancel");
+        Assert.Equal(20, Coins);
+        Assert.Equal(Today, PlayerPrefs.GetString("SIGN-IN-DATE"));
+        Assert.True(Shown(SignIn + "Buttons/Close") && !Shown(SignIn + "OKList/Ok2"));
     }
 
     // Opens the sign-in popup with COUNT days signed, the last DAYS ago, taps SignIn, and pays if asked.

@@ -162,6 +162,7 @@ public class ShopTests : GameTest
         Assert.Equal("0 buy", daysLeft(DaysAgo(7), DaysAgo(1), false));
         Assert.Equal("6", daysLeft(Today, DaysAgo(-6), true));
         Assert.Equal("0", daysLeft(DaysAgo(6), Today, true));
+        Assert.Equal("0 buy", daysLeft(DaysAgo(17), DaysAgo(11), false));
     }
 
     [Fact]
@@ -244,5 +245,9 @@ public class ShopTests : GameTest
 
         Do("click " + P + "LoginReward/OK");
         Assert.False(Shown("Canvas/FacebookLoginIcon") || Shown("Canvas/FacebookLoginPopup(Clone)"));
+
+        Restart();
+        Host.Start("MapScene");
+        Assert.False(Shown("Canvas/FacebookLoginIcon"));
     }
 }

@@ -112,6 +112,7 @@ public class TaskTests : GameTest
         OpenFestival();
         Do("click " + P + "Content/FacebookLogin/Status/Login", "click Canvas/FacebookLoginPopup(Clone)/LoginUI/Login");
         Assert.Equal(10, Coins);
+        Assert.True(Shown(P + "Content/FacebookLogin/Status/RewardBtn"));
         Do("click Canvas/FacebookLoginPopup(Clone)/Close");
         // The wheel row takes the Facebook row's place only once that reward is claimed.
         AssertRows(null, null, null, null, "RewardBtn", "-");
@@ -129,6 +130,11 @@ public class TaskTests : GameTest
             Assert.True(Shown("Canvas/" + popup), draw + " " + popup);
             Object.Destroy(Find("Canvas/" + popup));
         }
+
+        // A weekly bonus card bought from here counts as the day's purchase.
+        BillingPays();
+        Do("click " + P + "Content/ShopPurchased/Status/Buy", "click Canvas/BonusCardPopup(Clone)/Buy");
+        Assert.True(Shown(P + "Content/ShopPurchased/Status/RewardBtn"));
     }
 
     static void SetCollected(int red, int blue, int yellow, int orange, int green, int purple)
