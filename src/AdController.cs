@@ -390,7 +390,10 @@ public class AdController : MonoBehaviour
                 {
                     log("RewardVideoCallback#MapScene is null#");
                 }
-                GameObject.Find("MapScene").GetComponent<MapScene>().UpdateCoinAmountLabel();
+                else
+                {
+                    GameObject.Find("MapScene").GetComponent<MapScene>().UpdateCoinAmountLabel();
+                }
 
                 break;
 
@@ -402,14 +405,20 @@ public class AdController : MonoBehaviour
                 Debug.Log(temp + "      " + VideoAdsType);
                 GameData.instance.SavePlayerCoin(GameData.instance.GetPlayerCoin() + temp);
 
-                GameObject.Find("MapScene").GetComponent<MapScene>().UpdateCoinAmountLabel();
-
                 if (GameObject.Find("MapScene") == null)
                 {
                     log("RewardVideoCallback#MapScene is null#");
                 }
+                else
+                {
+                    GameObject.Find("MapScene").GetComponent<MapScene>().UpdateCoinAmountLabel();
+                }
 
-                GameObject.Find("InappGameStore").transform.Find("Free Coin").gameObject.SetActive(false);
+                GameObject store = GameObject.Find("InappGameStore");
+                if (store != null)
+                {
+                    store.transform.Find("Free Coin").gameObject.SetActive(false);
+                }
 
                 break;
 
@@ -418,11 +427,13 @@ public class AdController : MonoBehaviour
                 AdsManager.IsAdsOnGettingHeartClick = false;
 
                 AudioManager.instance.CoinPayAudio();
-                GameObject.Find("LifeBar").GetComponent<Life>().AddLife(1);
-
                 if (GameObject.Find("LifeBar") == null)
                 {
                     log("RewardVideoCallback#MapScene is LifeBar#");
+                }
+                else
+                {
+                    GameObject.Find("LifeBar").GetComponent<Life>().AddLife(1);
                 }
                 break;
 
@@ -443,8 +454,9 @@ public class AdController : MonoBehaviour
 
                 if(GameObject.Find ("WheelPopup(Clone)") == null) {
                 	log("RewardVideoCallback#WheelPopup(Clone) is null#");
+                } else {
+                	GameObject.Find("WheelPopup(Clone)").GetComponent<UIWheelPopup>().freeAgainBecauseOfVideo();
                 }
-                GameObject.Find("WheelPopup(Clone)").GetComponent<UIWheelPopup>().freeAgainBecauseOfVideo();
                 break;
 
             case VIDEO_ADS_TYPE_WATCH_VIDEO_FOR_5_MOVES:

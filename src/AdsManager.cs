@@ -96,6 +96,7 @@ public class AdsManager : MonoBehaviour
 		else if(instance != this)
 		{
 			Destroy(gameObject);
+			return;
 		}
 		DontDestroyOnLoad(gameObject);
 
@@ -206,7 +207,8 @@ public class AdsManager : MonoBehaviour
 				coinAdd = 2;
 				Debug.Log(coinAdd + "      " + VideoAdsType);
 				GameData.instance.SavePlayerCoin(GameData.instance.GetPlayerCoin() + coinAdd);
-				GameObject.Find ("MapScene").GetComponent<MapScene> ().UpdateCoinAmountLabel ();
+				if(GameObject.Find ("MapScene") != null)
+					GameObject.Find ("MapScene").GetComponent<MapScene> ().UpdateCoinAmountLabel ();
 				break;
 			}
 			case VIDEO_ADS_TYPE_IN_STORE:
@@ -215,15 +217,18 @@ public class AdsManager : MonoBehaviour
 				coinAdd = 5;
 				Debug.Log(coinAdd + "      " + VideoAdsType);
 				GameData.instance.SavePlayerCoin(GameData.instance.GetPlayerCoin() + coinAdd);
-				GameObject.Find ("MapScene").GetComponent<MapScene> ().UpdateCoinAmountLabel ();
-				GameObject.Find("InappGameStore").transform.Find("Free Coin").gameObject.SetActive(false);
+				if(GameObject.Find ("MapScene") != null)
+					GameObject.Find ("MapScene").GetComponent<MapScene> ().UpdateCoinAmountLabel ();
+				if(GameObject.Find("InappGameStore") != null)
+					GameObject.Find("InappGameStore").transform.Find("Free Coin").gameObject.SetActive(false);
 				break;
 			}
 			case VIDEO_ADS_TYPE_IN_GETTING_HEART:
 			{
 				IsAdsOnGettingHeartClick = false;
 				AudioManager.instance.CoinPayAudio();
-				GameObject.Find ("LifeBar").GetComponent<Life> ().AddLife (1);
+				if(GameObject.Find ("LifeBar") != null)
+					GameObject.Find ("LifeBar").GetComponent<Life> ().AddLife (1);
 				break;
 			}
 			case VIDEO_ADS_TYPE_WATCH_VIDEO_IN_GAME:
@@ -236,7 +241,8 @@ public class AdsManager : MonoBehaviour
 			case VIDEO_ADS_TYPE_WATCH_VIDEO_FOR_FREE_WHEEL:
 			{
 				IsAdsOnWatchVideoForFreeWheelClick = false;
-				GameObject.Find("WheelPopup(Clone)").GetComponent<UIWheelPopup>().freeAgainBecauseOfVideo();
+				if(GameObject.Find("WheelPopup(Clone)") != null)
+					GameObject.Find("WheelPopup(Clone)").GetComponent<UIWheelPopup>().freeAgainBecauseOfVideo();
 				break;
 			}
 			case VIDEO_ADS_TYPE_WATCH_VIDEO_FOR_5_MOVES:
@@ -649,10 +655,12 @@ public class AdsManager : MonoBehaviour
 	
 	private static void onRewardedVideoFailedToPlayEvent(string adUnitId){
 		Debug.Log("onRewardedVideoFailedToPlayEvent: " + adUnitId);
+		AdController.resetClick();
 	}
 	
 	private static void onRewardedVideoClosedEvent(string adUnitId){
 		Debug.Log("onRewardedVideoClosedEvent: " + adUnitId);
+		AdController.resetClick();
 	}
 	
 	private static void onRewardedVideoLeavingApplicationEvent(string adUnitId){

@@ -141,10 +141,11 @@ public class FestivalTaskHelper : MonoBehaviour
             // primitive string written by SaveData can be read back; any other stored object ends
             // the load with a SerializationException.
             bf.Binder = new StringOnlyBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "/" + TASK_DATA, FileMode.Open);
-            
-            string jsonString = (string)bf.Deserialize(file);
-            file.Close();
+            string jsonString;
+            using (FileStream file = File.Open(Application.persistentDataPath + "/" + TASK_DATA, FileMode.Open))
+            {
+                jsonString = (string)bf.Deserialize(file);
+            }
 
             // The text is MiniJSON, where numbers come back as boxed numeric objects, so values
             // are read through ToString and parsed rather than cast.

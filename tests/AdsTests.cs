@@ -129,6 +129,23 @@ public class AdsTests : GameTest
         Assert.DoesNotContain("Exception", Log);
     }
 
+    public static IEnumerable<object[]> MapKindsOnBothBackEnds() =>
+        from batmobi in new[] { false, true }
+        from kind in new[] { "WatchVideoInPopup", "WatchVideoInStore", "GettingHeart", "WatchVideoForFreeWheel" }
+        select new object[] { kind, batmobi };
+
+    // A map reward that arrives in GameScene, its screen gone, throws nothing and the next video plays.
+    [Theory]
+    [MemberData(nameof(MapKindsOnBothBackEnds))]
+    public void MapRewardWithItsScreenGoneThrowsNothing(string kind, bool batmobi)
+    {
+        StartMap(batmobi);
+        Host.Start("GameScene");
+        Do("call AdsManager.AdsOn" + kind, "wait 0.05", "call AdsManager.AdsOn" + kind, "wait 0.05");
+        Assert.Equal(2, Log.Split("[Umeng] event watching_video").Length - 1);
+        Assert.DoesNotContain("Exception", Log);
+    }
+
     [Fact]
     public void HasRewardVideoLoadedAsksTheActiveBackEnd()
     {
