@@ -168,37 +168,37 @@ public class UIFestivalTaskPopup: MonoBehaviour {
 	}
 	public void GetPass5LevelsReward(){
 		AudioManager.instance.ButtonClickAudio ();
-		FestivalTaskHelper.instance.rewardType = 0;
+		FestivalTaskHelper.instance.rewardType = FestivalTaskHelper.PASS_5_LEVELS;
 		rewardPopup.OpenPopup ();
 	}
 
 	public void GetPass15LevelsReward(){
 		AudioManager.instance.ButtonClickAudio ();
-		FestivalTaskHelper.instance.rewardType = 2;
+		FestivalTaskHelper.instance.rewardType = FestivalTaskHelper.PASS_15_LEVELS;
 		rewardPopup.OpenPopup ();
 	}
 
 	public void GetFacebookLoginReward(){
 		AudioManager.instance.ButtonClickAudio ();
-		FestivalTaskHelper.instance.rewardType = 5;
+		FestivalTaskHelper.instance.rewardType = FestivalTaskHelper.FACEBOOK_LOGIN;
 		rewardPopup.OpenPopup ();
 	}
 
 
 	public void GetPurchaseItemReward(){
 		AudioManager.instance.ButtonClickAudio ();
-		FestivalTaskHelper.instance.rewardType = 4;
+		FestivalTaskHelper.instance.rewardType = FestivalTaskHelper.SHOP_PURCHASED;
 		rewardPopup.OpenPopup ();
 	}
 
 	public void GetWatchingVideoADReward(){
 		AudioManager.instance.ButtonClickAudio ();
-		FestivalTaskHelper.instance.rewardType = 3;
+		FestivalTaskHelper.instance.rewardType = FestivalTaskHelper.WATCH_3_VIDEO;
 		rewardPopup.OpenPopup ();
 	}
 	public void GetPlayWheelReward(){
 		AudioManager.instance.ButtonClickAudio ();
-		FestivalTaskHelper.instance.rewardType = 6;
+		FestivalTaskHelper.instance.rewardType = FestivalTaskHelper.PLAY_WHEEL_2_TIMES;
 		rewardPopup.OpenPopup ();
 	}
 
