@@ -337,7 +337,7 @@ public class AdsManager : MonoBehaviour
 	/**
 	   游戏打赢显示广告*/
 	public static void AdsOnGameSuccess(){
-		if (LevelLoader.instance.level < VIDEO_ADS_TYPE_WATCH_VIDEO_IN_LOSE_POPUP)
+		if (LevelLoader.instance.level < 10)
 			return;
 
 		if (Configure.instance.isUsingBatmobiAd ()) {
@@ -351,7 +351,7 @@ public class AdsManager : MonoBehaviour
 	/**
 	   游戏没有打赢显示广告*/
 	public static void AdsOnGameFail(){
-		if (LevelLoader.instance.level < VIDEO_ADS_TYPE_WATCH_VIDEO_IN_LOSE_POPUP)
+		if (LevelLoader.instance.level < 10)
 			return;
 
 		if (Configure.instance.isUsingBatmobiAd ()) {

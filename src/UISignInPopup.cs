@@ -177,7 +177,7 @@ public class UISignInPopup : MonoBehaviour
             GameData.instance.SavePlayerCoin(coin + 8);
             break;
         case 7:
-            GameData.instance.SavePlayerCoin(coin + PER_SIGN_IN_PRICE);
+            GameData.instance.SavePlayerCoin(coin + 20);
             GameData.instance.SaveSingleBreaker(singleBreaker + 6);
             break;
         case 8:
@@ -196,7 +196,7 @@ public class UISignInPopup : MonoBehaviour
             GameData.instance.SaveOvenBreaker(ovenBreaker + 1);
             break;
         case 12:
-            GameData.instance.SavePlayerCoin(coin + PER_SIGN_IN_PRICE);
+            GameData.instance.SavePlayerCoin(coin + 20);
             GameData.instance.SaveRainbowBreaker(rainbowBreaker + 1);
             break;
         case 13:
