@@ -95,9 +95,4 @@ public class main : MonoBehaviour
 	{
 		AdController.Instance.HideView (string.Empty);
 	}
-
-	static AdController.ADEventDelegate ca;
-	static AdController.ADEventDelegate cb;
-	static AdController.ADEventDelegate cc;
-	static AdController.ADEventDelegate cd;
 }
