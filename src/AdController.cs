@@ -373,7 +373,7 @@ public class AdController : MonoBehaviour
         log("RewardVideoCallback#id#" + VideoAdsType);
 
         Umeng.Analytics.Event("watching_video");
-        int temp;
+        int coinAdd;
 
         switch (VideoAdsType)
         {
@@ -382,9 +382,9 @@ public class AdController : MonoBehaviour
 
                 AdsManager.IsAdsOnWatchVideoInPopupClick = false;
 
-                temp = 2;
-                Debug.Log(temp + "      " + VideoAdsType);
-                GameData.instance.SavePlayerCoin(GameData.instance.GetPlayerCoin() + temp);
+                coinAdd = 2;
+                Debug.Log(coinAdd + "      " + VideoAdsType);
+                GameData.instance.SavePlayerCoin(GameData.instance.GetPlayerCoin() + coinAdd);
 
                 if (GameObject.Find("MapScene") == null)
                 {
@@ -401,9 +401,9 @@ public class AdController : MonoBehaviour
             // InappGameStore object.
             case VIDEO_ADS_TYPE_IN_STORE:
                 AdsManager.IsAdsOnWatchVideoInStoreClick = false;
-                temp = 5;
-                Debug.Log(temp + "      " + VideoAdsType);
-                GameData.instance.SavePlayerCoin(GameData.instance.GetPlayerCoin() + temp);
+                coinAdd = 5;
+                Debug.Log(coinAdd + "      " + VideoAdsType);
+                GameData.instance.SavePlayerCoin(GameData.instance.GetPlayerCoin() + coinAdd);
 
                 if (GameObject.Find("MapScene") == null)
                 {
@@ -505,9 +505,9 @@ public class AdController : MonoBehaviour
                             level.gameObject.GetComponent<UILevelPopup>().BeginBoosterClick(1);
                             break;
                         case 2:
-                            int BeginRainbow = GameData.instance.GetBeginRainbow() + 1;
-                            GameData.instance.SaveBeginRainbow(BeginRainbow);
-                            level.gameObject.GetComponent<UILevelPopup>().number2.text = BeginRainbow.ToString();
+                            int beginRainbow = GameData.instance.GetBeginRainbow() + 1;
+                            GameData.instance.SaveBeginRainbow(beginRainbow);
+                            level.gameObject.GetComponent<UILevelPopup>().number2.text = beginRainbow.ToString();
                             level.gameObject.GetComponent<UILevelPopup>().add2.gameObject.SetActive(false);
                             level.gameObject.GetComponent<UILevelPopup>().BeginBoosterClick(2);
                             break;

@@ -260,9 +260,7 @@ public class FestivalTaskHelper : MonoBehaviour
         /*faceboook login*/
         results.Add(got_reward_facebook_login, gotFacebookLoginReward);
 
-        string resultStr = Json.Serialize(results);
-
-        return resultStr;
+        return Json.Serialize(results);
     }
 
     #endregion

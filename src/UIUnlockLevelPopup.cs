@@ -29,7 +29,7 @@ public class UIUnlockLevelPopup : MonoBehaviour
     void Update()
     {
         string val = (string) GameData.instance.lockedLevelInfo[level.ToString()];
-        bool hasLock = val.Equals("true")? true : false;
+        bool hasLock = val.Equals("true");
         Debug.Log("hasLock" + val);
         if (!hasLock)
         {
